@@ -1,4 +1,3 @@
-using SapCallService.Models;
 using SapCallService.Services;
 
 namespace SapCallService.Services.HangZhou;

@@ -1,7 +1,5 @@
 using Dbosoft.YaNco;
-using Dbosoft.YaNco.TypeConverter;
 using LanguageExt;
-using SapCallService.Attribute;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -23,7 +21,7 @@ namespace SapCallService.Services.HangZhou
             using var context = factory.Context;
             string rfcname = "BAPI_DELIVERY_GETLIST";
 
-            var result = await context.CallFunction(rfcname, (f) =>
+            var result = context.CallFunction(rfcname, (f) =>
             {
                 // Both ITEM and ITEM_STATUS flags must be set or the function leaves the item and
                 // item-status tables empty. The sales org range is always sent, with one row from

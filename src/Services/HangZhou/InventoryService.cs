@@ -1,7 +1,5 @@
 using Dbosoft.YaNco;
-using Dbosoft.YaNco.TypeConverter;
 using LanguageExt;
-using SapCallService.Attribute;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -123,7 +121,7 @@ namespace SapCallService.Services.HangZhou
         {
             using var context = factory.Context;
             string rfcname = "ZRFC_CN_CUSTOM_STOCKONHAND";
-            var result = await context.CallFunction(rfcname, (f) =>
+            var result = context.CallFunction(rfcname, (f) =>
             {
                 // The plant table always gets exactly one row, even when Works is null or blank.
                 var map = f.SetTable("IM_T_WERKS", new[] { query.Works }, (map, works) => map.SetField("WERKS", works));

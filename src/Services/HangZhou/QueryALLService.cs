@@ -1,7 +1,5 @@
 using Dbosoft.YaNco;
-using Dbosoft.YaNco.TypeConverter;
 using LanguageExt;
-using SapCallService.Attribute;
 using System.Collections.Generic;
 
 namespace SapCallService.Services.HangZhou

@@ -1,6 +1,5 @@
 using System.Globalization;
 using System.Linq;
-using SapCallService.Services.HangZhou.Models;
 
 namespace SapCallService.Services.HangZhou;
 
@@ -111,6 +110,20 @@ public static partial class ReadMsegInventoryService
                 ? null
                 : new[] { sourceStorageLocation },
             cancellationToken);
+    }
+
+    /// <summary>
+    /// Reads the material documents, keeps those from the given source locations (all when none is usable) and adds
+    /// the target stock location of each document's batch.
+    /// </summary>
+    public static Task<RfcResult<HzReadMsegInventoryOutput>> Hz_ReadMsegInventoryAsync(
+        this ISapRfcFactory factory,
+        HzReadMsegInput query,
+        IEnumerable<string>? sourceStorageLocations,
+        CancellationToken cancellationToken = default)
+    {
+        return QueryAsync(query, factory.Hz_ReadMsegAsync, factory.Hz_InventoryAsync, cancellationToken,
+            sourceStorageLocations!);
     }
 
     /// <summary>

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using SapCallService.Services.HangZhou.Models;
-using SapCallService.Services.SHHeadquarters.Models;
 
 namespace SapCallService.Services.HangZhou;
 

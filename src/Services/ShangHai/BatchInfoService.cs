@@ -8,11 +8,8 @@ using System.Threading.Tasks;
 using static Dbosoft.YaNco.FunctionalFunctionsExtensions;
 using static Dbosoft.YaNco.FunctionalDataContainerExtensions;
 using static LanguageExt.Prelude;
-using Dbosoft.YaNco.Extensions;
 using System.Linq.Expressions;
 using System.Data;
-using SapCallService.Common;
-using SapService.Common;
 using System.Text.Json;
 
 namespace SapCallService.Services.ShangHai

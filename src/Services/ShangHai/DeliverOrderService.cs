@@ -5,14 +5,11 @@ using System.Threading.Tasks;
 using System.ComponentModel;
 using System.Linq.Expressions;
 using System.Data;
-using SapCallService.Common;
-using SapService.Common;
 using System.Text.Json;
 using Dbosoft.YaNco;
 using static Dbosoft.YaNco.FunctionalFunctionsExtensions;
 using static Dbosoft.YaNco.FunctionalDataContainerExtensions;
 using static LanguageExt.Prelude;
-using Dbosoft.YaNco.Extensions;
 using LanguageExt.Common;
 
 namespace SapCallService.Services.ShangHai

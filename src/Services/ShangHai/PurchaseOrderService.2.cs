@@ -1,4 +1,3 @@
-using SapCallService.YaNco;
 using Dbosoft.YaNco;
 using System;
 using System.Threading.Tasks;
@@ -199,7 +198,7 @@ namespace SapCallService.Services.ShangHai
             // ZRFC_WM_PO filters by plant and change date (S_AEDAT to E_AEDAT); the import names
             // must match the ERP function exactly or the call fails with a field error rather than
             // returning fewer rows.
-            var result = await context
+            var result = context
             .CallFunction<IFunction, RfcResult<Lass>>(
                 "ZRFC_WM_PO",
                 f => f.SetField("PLANT", query.PlantCode)

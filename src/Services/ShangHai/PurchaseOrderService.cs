@@ -2,13 +2,10 @@ using Dbosoft.YaNco;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
-using SapCallService.Common;
-using SapService.Common;
 using System.Text.Json;
 using static Dbosoft.YaNco.FunctionalFunctionsExtensions;
 using static Dbosoft.YaNco.FunctionalDataContainerExtensions;
 using static LanguageExt.Prelude;
-using Dbosoft.YaNco.Extensions;
 using LanguageExt.Common;
 
 namespace SapCallService.Services.ShangHai

@@ -1,4 +1,3 @@
-using SapCallService.YaNco;
 using SapCallService.Services.ShangHai;
 using Dbosoft.YaNco;
 using System;
@@ -95,7 +94,7 @@ namespace SapCallService.Services.ShangHai
 
             // ZRFC_WM_QM creates inspection lots from the T_ITEM rows; the response maps into
             // ShAsnBatchInfoOutput.
-            var result = await context
+            var result = context
             .CallFunction<IFunction, RfcResult<ShAsnBatchInfoOutput>>(
                 "ZRFC_WM_QM",
                 f => f.SetTable("T_ITEM", new[] {query}, (map,item) =>
@@ -168,7 +167,7 @@ namespace SapCallService.Services.ShangHai
 
             // An empty list sends T_ITEM with no rows; what the ERP returns then depends on
             // ZRFC_WM_QM, not on this code.
-            var result = await context
+            var result = context
             .CallFunction<IFunction, RfcResult<ShAsnBatchInfoOutput>>(
                 "ZRFC_WM_QM",
                 f => f.SetTable("T_ITEM", query, (map, item) =>

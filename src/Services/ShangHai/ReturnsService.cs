@@ -1,4 +1,3 @@
-using SapCallService.YaNco;
 using Dbosoft.YaNco;
 using System;
 using System.Collections.Generic;
@@ -218,7 +217,7 @@ namespace SapCallService.Services.ShangHai
             // The dates are passed as DateTime to S_ERDAT and E_ERDAT; the time part is not
             // stripped here, so the conversion to the ERP date field decides what happens to it.
             // Rows come back in the T_MSEG table, mapped by the SapName on ReturnsOutput.detail.
-            var result = await context
+            var result = context
                 .CallFunction<IFunction, RfcResult<ReturnsOutput>>(
                     "ZRFC_WM_RTPO",
                     f => f.SetField("PLANT", query.plantCode)

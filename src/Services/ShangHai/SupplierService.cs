@@ -1,4 +1,3 @@
-using SapCallService.YaNco;
 using Dbosoft.YaNco;
 using System;
 using System.Collections.Generic;
@@ -124,7 +123,7 @@ namespace SapCallService.Services.ShangHai
 
             // The companyCode argument is sent as the S_ERDAT import field; the string is passed
             // unchanged, so its format must match what ZRFC_WM_VENDOR expects for that field.
-            var result = await context
+            var result = context
             .CallFunction<IFunction, RfcResult<SupplierOutput>>(
                 "ZRFC_WM_VENDOR",
                 f => f.SetField("S_ERDAT", companyCode),
