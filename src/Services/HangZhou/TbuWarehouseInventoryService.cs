@@ -34,6 +34,19 @@ public static class TbuWarehouseInventoryService
     private static readonly string[] Locations = new[] { "W2RD", "W2HD", "W2FD" };
 
     /// <summary>
+    /// 查询物料在工厂 W2RD、W2HD、W2FD 库位的库存，附带仓位信息
+    /// </summary>
+    public static Task<RfcResult<List<HzTbuWarehouseInventoryItem>>> Hz_TbuWarehouseInventoryAsync(
+        this ISapRfcFactory factory,
+        string materialNumber,
+        string plant,
+        CancellationToken cancellationToken = default)
+    {
+        return QueryAsync(materialNumber, plant, factory.Hz_WarehouseMaterialStockAsync, factory.Hz_InventoryAsync,
+            cancellationToken);
+    }
+
+    /// <summary>
     /// Runs the warehouse query first, then the stock query, and stops at the first failure. If the
     /// warehouse call fails, the stock call is never made.
     /// </summary>

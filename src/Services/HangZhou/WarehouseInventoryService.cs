@@ -9,6 +9,19 @@ public static class WarehouseInventoryService
 {
     private const string Location = "W2FD";
 
+    /// <summary>
+    /// 查询物料在工厂 W2FD 库位的库存，附带仓位信息
+    /// </summary>
+    public static Task<RfcResult<List<HzWarehouseInventoryItem>>> Hz_WarehouseInventoryAsync(
+        this ISapRfcFactory factory,
+        string materialNumber,
+        string plant,
+        CancellationToken cancellationToken = default)
+    {
+        return QueryAsync(materialNumber, plant, factory.Hz_WarehouseMaterialStockAsync, factory.Hz_InventoryAsync,
+            cancellationToken);
+    }
+
     private static async Task<RfcResult<List<HzWarehouseInventoryItem>>> QueryAsync(
         string materialNumber,
         string plant,
