@@ -21,7 +21,7 @@ public class RfcQueryField<T>(T? lowValue, string signal = "I", string option = 
     public T? LowValue { get; set; } = lowValue;
 
     /// <summary>
-    /// When null, the high field is left unset.
+    /// When null or the type's default (such as an unset date), the high field is left unset.
     /// </summary>
     public T? HighValue { get; set; } = highValue;
 

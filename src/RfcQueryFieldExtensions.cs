@@ -18,7 +18,7 @@ public static class RfcQueryFieldExtensions
             .SetField("SIGN", value.Signal)
             .SetField("OPTION", value.Option)
             .SetField(lowField, value.LowValue)
-            .MapIf(value.HighValue is not null, row => row.SetField(highField, value.HighValue));
+            .MapIf(!EqualityComparer<T?>.Default.Equals(value.HighValue, default), row => row.SetField(highField, value.HighValue));
     }
  
     public static Either<RfcError, IStructure> ApplyRange<TInput, TOutput>(
@@ -34,7 +34,7 @@ public static class RfcQueryFieldExtensions
             .SetField("SIGN", value.Signal)
             .SetField("OPTION", value.Option)
             .SetField(lowField, convert(value.LowValue!))
-            .MapIf(value.HighValue is not null, row => row.SetField(highField, convert(value.HighValue!)));
+            .MapIf(!EqualityComparer<TInput?>.Default.Equals(value.HighValue, default), row => row.SetField(highField, convert(value.HighValue!)));
     }
 
     private static Either<RfcError, IStructure> MapIf(
