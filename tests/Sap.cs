@@ -1,4 +1,3 @@
-using Dbosoft.YaNco;
 using SapStandIn;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -39,10 +38,12 @@ internal static class Sap
     /// table was not sent.
     /// </summary>
     public static List<string>? Rows(this SentCall call, string table, params string[] fields)
-        => call.Input.GetTable(table).Match(
+        => call.Input.GetTable(table).MatchUnsafe(
             t => t.Rows.Select(row => string.Join("|", fields.Select(field => Field(row, field) ?? "-"))).ToList(),
             _ => null);
 
+    public static IStructure Structure(this SentCall call, string name) => call.Input.GetStructure(name).MatchUnsafe(s => s, _ => null!);
+
     public static string? Field(IDataContainer container, string name)
-        => container.GetField<string>(name).Match(value => value, _ => (string?)null);
+        => container.GetField<string>(name).MatchUnsafe(value => value, _ => (string?)null);
 }
