@@ -140,7 +140,7 @@ public class RuleTests
             ZBAPI_READ_MSEG = new { EX_T_MSEG = new[] { new { WERKS = "3101", CHARG = "B1" }, new { WERKS = "3102", CHARG = "B2" } } }
         }));
 
-        var result = await Sap.Factory.Hz_ReadMsegInventoryAsync(new HzReadMsegInput { Plant = "" }, (string?)null);
+        var result = await Sap.Factory.Hz_ReadMsegInventoryAsync(new HzReadMsegInput { Plant = "" }, (IEnumerable<string>?)null);
 
         Assert.False(result.Success);
         Assert.Null(result.Result);
