@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using System.Reflection;
 using Dbosoft.YaNco;
 using LanguageExt;
@@ -85,11 +86,15 @@ internal static class RfcFunctionOutputMap
             else ////属性类为普通类型，先当作字符串型处理，如果需要转为T其他类型，则需要先将机器类型转为字符串 
             {
                 // Fields are read as text and then converted, so numbers and dates depend on the
-                // text the SAP side returns.
+                // text the SAP side returns; a nullable property takes its underlying type and a
+                // DateTime is read from SAP's yyyyMMdd date text.
                 var field = data.GetField<string>(retName);
+                var type = Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType;
 
                 field.Match(
-                    value => prop.SetValue(target, Convert.ChangeType(value, prop.PropertyType)),
+                    value => prop.SetValue(target, type == typeof(DateTime)
+                        ? DateTime.ParseExact(value, "yyyyMMdd", CultureInfo.InvariantCulture)
+                        : Convert.ChangeType(value, type)),
                     _ => { });
             }
         }

@@ -84,8 +84,8 @@ public class ShangHaiJobTests
         var result = await Sap.Factory.ImportReturnGoodInfoAsync(new ReturnsInput
             { plantCode = "1100", beginDate = December1, endDate = December14 });
 
-        Assert.Equal(["5000000001|SH-100|3|破损", "5000000002|SH-200|1|错发"],
-            result.Result!.detail.Select(item => $"{item.ReturnNo}|{item.ItemCode}|{item.Qty}|{item.ReturnReason}"));
+        Assert.Equal(["5000000001|SH-100|3|122|破损", "5000000002|SH-200|1|161|错发"],
+            result.Result!.detail.Select(item => $"{item.ReturnNo}|{item.ItemCode}|{item.Qty}|{item.MoveType}|{item.ReturnReason}"));
         Assert.Equal("0", result.Result.LC_SUBRC);
         var call = system.Call("ZRFC_WM_RTPO");
         Assert.Equal(("1100", "20261201", "20261214"), (call.Field("PLANT"), call.Field("S_ERDAT"), call.Field("E_ERDAT")));

@@ -117,7 +117,7 @@ namespace SapCallService.Services.ShangHai
         /// <summary>
         /// 移动类型
         /// </summary>
-        [SapName("BWTAR")]
+        [SapName("BWART")]
         [TableColumn("移动类型", 140)]
         public string MoveType { get; set; } = string.Empty;
 
