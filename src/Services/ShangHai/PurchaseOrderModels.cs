@@ -32,7 +32,7 @@ namespace SapCallService.Services.ShangHai
     /// <summary>
     /// 上海 采购订单
     /// </summary>
-    public class Lass
+    public class PurchaseOrderOutput
     {
         /// <summary>
         /// 采购订单表头信息

@@ -185,7 +185,7 @@ namespace SapCallService.Services.ShangHai
         /// <param name="query"></param>
         /// <param name="cancellationToken"></param>
         /// <returns></returns>
-        public static async Task<RfcResult<Lass>> Sh_PurchaseOrderAsync(
+        public static async Task<RfcResult<PurchaseOrderOutput>> Sh_PurchaseOrderAsync(
             this ISapRfcFactory factory,
             PurchaseOrderInput query,
             CancellationToken cancellationToken = default)
@@ -199,20 +199,20 @@ namespace SapCallService.Services.ShangHai
             // must match the ERP function exactly or the call fails with a field error rather than
             // returning fewer rows.
             var result = context
-            .CallFunction<IFunction, RfcResult<Lass>>(
+            .CallFunction<IFunction, RfcResult<PurchaseOrderOutput>>(
                 "ZRFC_WM_PO",
                 f => f.SetField("PLANT", query.PlantCode)
                       .SetField("S_AEDAT", query.BeginDate)
                       .SetField("E_AEDAT", query.EndDate),
-                f => f.MapToObject<Lass>(),
+                f => f.MapToObject<PurchaseOrderOutput>(),
                 cancellationToken);
 
             // Match turns a failed call into RfcResult.Exception instead of throwing, so callers
-            // check the result rather than catch; Lass is mapped from the export parameters as
-            // they stand, with no filtering on delete or finished flags here.
+            // check the result rather than catch; PurchaseOrderOutput is mapped from the export
+            // parameters as they stand, with no filtering on delete or finished flags here.
             return await result.Match(
                 right => right,
-                left => RfcResult<Lass>.Exception(left),
+                left => RfcResult<PurchaseOrderOutput>.Exception(left),
                 null);
         }
     }
