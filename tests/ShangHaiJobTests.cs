@@ -33,7 +33,7 @@ public class ShangHaiJobTests
         var system = Sap.Start("shanghai.json");
 
         var result = await Sap.Factory.Sh_DeliverOrderAsync(new ShDeliverOrderInput
-            { Plant = "1100", SalesOrg = " ", StartDate = December1, EndDate = December14, ConfigFlag = "C" });
+            { Plant = "1100", SalesOrg = " ", StartDate = December1, EndDate = December14, ConfirmFlag = "C" });
 
         Assert.Equal(["8000000101|000010|SH-300|25", "8000000101|000020|SH-310|5"],
             result.Result!.Select(delivery => $"{delivery.VBELN}|{delivery.POSNR}|{delivery.MATNR}|{delivery.LFIMG}"));

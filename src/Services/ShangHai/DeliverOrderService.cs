@@ -66,11 +66,11 @@ namespace SapCallService.Services.ShangHai
                 {
                     map = map.SetField("MAKTX", query.MaterialDesc);
                 }
-                // ConfigFlag is the property that carries CONFIRM_FLAG. Customer and OrderType are
+                // ConfirmFlag is the property that carries CONFIRM_FLAG. Customer and OrderType are
                 // never sent, so setting them has no effect on the query.
-                if (!string.IsNullOrWhiteSpace(query.ConfigFlag))
+                if (!string.IsNullOrWhiteSpace(query.ConfirmFlag))
                 {
-                    map = map.SetField("CONFIRM_FLAG", query.ConfigFlag);
+                    map = map.SetField("CONFIRM_FLAG", query.ConfirmFlag);
                 }
                 return map;
             }, f =>
@@ -151,7 +151,7 @@ namespace SapCallService.Services.ShangHai
         /// 'B'：没有配送
         /// 'C'：全部
         /// </summary>
-        public string ConfigFlag { get; set; }
+        public string ConfirmFlag { get; set; }
     }
     /// <summary>
     /// Holds the DELIVERY table returned by ZWMFM001. It starts out as an empty list, so it is
