@@ -25,8 +25,8 @@ public static class MaterialService
     {
         // The context is disposed when the method returns, so the RFC connection lives only for
         // this single call.
-        using var _ = factory.Context;
-        var result = await _.CallFunction("ZRFC_CN_CUSTOM_MATERIAL", f =>
+        using var context = factory.Context;
+        var result = await context.CallFunction("ZRFC_CN_CUSTOM_MATERIAL", f =>
         {
             if (!string.IsNullOrWhiteSpace(material))
             {
@@ -64,8 +64,8 @@ public static class MaterialService
         this ISapRfcFactory factory, List<string> materials,
         string works = "3101", CancellationToken cancellationToken = default)
     {
-        using var _ = factory.Context;
-        var result = await _.CallFunction("ZRFC_CN_CUSTOM_MATERIAL", f =>
+        using var context = factory.Context;
+        var result = await context.CallFunction("ZRFC_CN_CUSTOM_MATERIAL", f =>
         {
             // A null list throws here, while an empty list sends no IM_T_MATNR table and leaves
             // materials unfiltered.

@@ -28,11 +28,11 @@ public static class ObjectClassesService
             query.KeyDate = DateTime.Now;
         }
 
-        using var _ = factory.Context;
+        using var context = factory.Context;
 
         // Class, class type and language are fixed, so only the material and key date vary between
         // calls.
-        var result = _.CallFunction("CLAF_CLASSIFICATION_OF_OBJECTS", f => f
+        var result = context.CallFunction("CLAF_CLASSIFICATION_OF_OBJECTS", f => f
             .SetField("CLASS", "Z_MATERIAL_CLASS")
             .SetField("CLASSTEXT", string.Empty)
             .SetField("CLASSTYPE", "001")

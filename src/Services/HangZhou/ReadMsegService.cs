@@ -21,10 +21,10 @@ public static class ReadMsegService
         this ISapRfcFactory factory, HzReadMsegInput query,
         CancellationToken cancellationToken = default)
     {
-        using var _ = factory.Context;
+        using var context = factory.Context;
         // Each filter is sent only when it has a value, so an input with every filter empty
         // queries without any restriction.
-        var result = _.CallFunction("ZBAPI_READ_MSEG", f =>
+        var result = context.CallFunction("ZBAPI_READ_MSEG", f =>
         {
             // 工厂
             if (!string.IsNullOrWhiteSpace(query.Plant))
