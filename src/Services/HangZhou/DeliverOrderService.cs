@@ -19,9 +19,8 @@ namespace SapCallService.Services.HangZhou
             // The context is disposed when the method returns, so the awaited call and result
             // mapping must both finish inside this method.
             using var context = factory.Context;
-            string rfcname = "BAPI_DELIVERY_GETLIST";
 
-            var result = context.CallFunction(rfcname, (f) =>
+            var result = context.CallFunction("BAPI_DELIVERY_GETLIST", (f) =>
             {
                 // Both ITEM and ITEM_STATUS flags must be set or the function leaves the item and
                 // item-status tables empty. The sales org range is always sent, with one row from

@@ -120,8 +120,7 @@ namespace SapCallService.Services.HangZhou
              HzInventoryInput query, System.Threading.CancellationToken cancellationToken = default)
         {
             using var context = factory.Context;
-            string rfcname = "ZRFC_CN_CUSTOM_STOCKONHAND";
-            var result = context.CallFunction(rfcname, (f) =>
+            var result = context.CallFunction("ZRFC_CN_CUSTOM_STOCKONHAND", (f) =>
             {
                 // The plant table always gets exactly one row, even when Works is null or blank.
                 var map = f.SetTable("IM_T_WERKS", new[] { query.Works }, (map, works) => map.SetField("WERKS", works));
@@ -149,8 +148,7 @@ namespace SapCallService.Services.HangZhou
                 return RfcFunctionOutputMap.MapToObject<HzInventoryOutput>(f);
             }, cancellationToken);
 
-            var res = await result;
-            return res.Match(right => RfcResult<List<HzInventory>>.Ok(right.Result.EX_T_STOCKONHAND),
+            return await result.Match(right => RfcResult<List<HzInventory>>.Ok(right.Result.EX_T_STOCKONHAND),
                 left => RfcResult<List<HzInventory>>.Exception(left));
         }
 
