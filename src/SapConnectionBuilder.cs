@@ -19,9 +19,7 @@ public class SapConnectionBuilder
             ["sysnr"] = "", // 系统编号
             ["client"] = "", // 客户端编号（如100）
             ["user"] = "", // SAP 用户名
-            ["passwd"] =
-                "" +
-                "", // 密码
+            ["passwd"] = "", // 密码
             ["lang"] = "ZH", // 登录语言（如EN、ZH）
 
             //连接池
