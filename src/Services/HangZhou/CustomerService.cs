@@ -13,7 +13,7 @@ public static class CustomerService
     public static async Task<RfcResult<List<HzCustomer>>> Hz_CustomerAsync(
         this ISapRfcFactory rfcFactory,
         List<string> customers,
-        string factory = "1011",
+        string salesOrganization = "1011",
         CancellationToken cancellationToken = default)
     {
         // A null list throws at once, but an empty list or one with only blank entries is allowed
@@ -31,9 +31,9 @@ public static class CustomerService
 
         var result = await context.CallFunction("ZRFC_CN_CUSTOM_CUSTOMER", function =>
             {
-                // The factory parameter is sent as the VKORG filter, so it is a sales organisation
+                // salesOrganization is sent as the VKORG filter, so it is a sales organisation
                 // value and not a plant.
-                var s = function.SetTable("IM_T_VKORG", new[] { factory }, (map, vkorg) => map.SetField("VKORG", vkorg));
+                var s = function.SetTable("IM_T_VKORG", new[] { salesOrganization }, (map, vkorg) => map.SetField("VKORG", vkorg));
 
                 // IM_T_KUNNR is sent only when a non-blank code remains after filtering.
                 if (customerCodes.Count > 0)
@@ -59,7 +59,7 @@ public static class CustomerService
     public static Task<RfcResult<List<HzCustomer>>> Hz_CustomerAsync(
         this ISapRfcFactory rfcFactory,
         string customer,
-        string factory = "1011",
+        string salesOrganization = "1011",
         CancellationToken cancellationToken = default)
     {
         // A blank single code is rejected here, whereas the list overload would quietly skip it.
@@ -68,6 +68,6 @@ public static class CustomerService
             throw new ArgumentException("客户编码不能为空。", nameof(customer));
         }
 
-        return rfcFactory.Hz_CustomerAsync(new List<string> { customer }, factory, cancellationToken);
+        return rfcFactory.Hz_CustomerAsync(new List<string> { customer }, salesOrganization, cancellationToken);
     }
 }
